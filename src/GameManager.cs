@@ -55,6 +55,7 @@ public class GameManager : MonoBehaviour
     private void Awake()
     {
         videoHabilitado = true;
+        internalAds = true;
         urlFacebook = "fb://page/000000000000000";
         urlWebServer = "http://www.zalrovan.example/apps/paneltrivia/";
         urlAndroidStore = "market://details?id=com.zalrovan.AdivinaLaCancion";
