@@ -1,4 +1,5 @@
 using System.Linq;
+using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
@@ -28,5 +29,85 @@ public class PruebasInicio : Partida
         Assert.True(alerta.gameObject);
         Motor.esperar(1.5f);
         Assert.False(alerta.gameObject);
+    }
+
+    [Fact]
+    public void J2_la_sesion_se_abre_al_final_de_la_presentacion_y_el_boton_la_cierra_y_la_abre()
+    {
+        Assert.True(GameManager.logueado);
+        Assert.Equal("Perfecto!", guiTexto("TextoEstado"));
+        hacer("esperar 2");
+        Assert.Equal("", guiTexto("TextoEstado"));
+        hacer("tocar BotonLogin/boton", "esperar 1");
+        Assert.False(GameManager.logueado);
+        Assert.Equal(0, PlayerPrefs.GetInt("aceptaLogueo"));
+        Assert.Equal("login", sprite("BotonLogin/boton"));
+        hacer("tocar BotonLogin/boton", "esperar 1");
+        Assert.True(GameManager.logueado);
+        Assert.Equal(1, PlayerPrefs.GetInt("aceptaLogueo"));
+        Assert.Equal("logout", sprite("BotonLogin/boton"));
+    }
+
+    [Fact]
+    public void J2_una_sesion_rechazada_borra_el_texto_y_no_se_vuelve_a_pedir()
+    {
+        hacer("tocar BotonLogin/boton", "esperar 1");
+        PlayGamesPlatform.rechazarInicio = true;
+        hacer("tocar BotonLogin/boton", "esperar 1");
+        Assert.False(GameManager.logueado);
+        Assert.Equal("", guiTexto("TextoEstado"));
+        Assert.Equal(0, PlayerPrefs.GetInt("aceptaLogueo"));
+    }
+
+    [Fact]
+    public void J3_se_va_y_se_vuelve_entre_pantallas_y_se_sale_desde_la_presentacion()
+    {
+        hacer("tocar BotonCerrarAd", "esperar 1", "tocar BotonJugar", "esperar 2");
+        Assert.Equal(ControladorCamara.POSICION_NIVELES, ControladorCamara.POSICION_ACTUAL);
+        Assert.Equal(10, Camera.main.transform.position.x);
+        Assert.Equal("volver", sprite("BotonNavegacion/boton"));
+        hacer("tocar BotonNavegacion/boton", "esperar 1");
+        Assert.Equal(0, ControladorCamara.POSICION_ACTUAL);
+        Assert.Equal("salir", sprite("BotonNavegacion/boton"));
+        hacer("tocar BotonMasJuegos", "esperar 2");
+        Assert.Equal(ControladorCamara.POSICION_APPS, ControladorCamara.POSICION_ACTUAL);
+        hacer("tecla Escape", "esperar 1");
+        Assert.Equal(0, ControladorCamara.POSICION_ACTUAL);
+        hacer("tocar BotonJugar", "esperar 2", "tecla Escape", "esperar 1");
+        Assert.Equal(0, ControladorCamara.POSICION_ACTUAL);
+        Assert.True(objeto("Presentacion").activeInHierarchy);
+        Assert.False(Motor.terminado);
+        hacer("tocar BotonNavegacion/boton", "esperar 1");
+        Assert.True(Motor.terminado);
+        Assert.Equal(0, veces("Excepcion"));
+        Assert.Equal(0, veces("no receiver"));
+    }
+
+    [Fact]
+    public void J4_compartir_la_app_desde_el_encabezado()
+    {
+        hacer("tocar BotonCerrarAd", "esperar 1", "tocar BotonShare/boton", "esperar 2");
+        string inicio = Motor.registro.Single(l => l.Contains("startActivity"));
+        Assert.Contains("EXTRA_TEXT, Descarga gratis la aplicacion", inicio);
+        Assert.Contains("setType(text/plain)", inicio);
+    }
+
+    [Fact]
+    public void J27_sin_panel_el_error_sale_donde_esta_la_camara_y_al_cerrarlo_se_vuelve()
+    {
+        hacer("tocar BotonCerrarAd", "esperar 1");
+        GameManager.urlWebServer = "http://127.0.0.1:9/";
+        hacer("tocar BotonJugar", "esperar 2");
+        GameObject error = objeto("Error(Clone)");
+        Assert.Equal(10, error.transform.position.x);
+        hacer("tocar BotonCerrarError", "esperar 2");
+        Assert.False(error);
+        Assert.Equal(0, ControladorCamara.POSICION_ACTUAL);
+    }
+
+    [Fact]
+    public void J29_los_textos_se_escalan_al_ancho_de_la_pantalla()
+    {
+        Assert.Equal(30 * 720 / 800, objeto("TextoEstado").GetComponent<GUIText>().fontSize);
     }
 }

@@ -102,6 +102,15 @@ public class ControladorCamara : MonoBehaviour {
 
 	// ---
 
+	/// <summary>
+	/// Goes back one screen: from the game to the categories, from any other to the presentation.
+	/// </summary>
+	public void cambiarCamara () {
+		cambiarCamara(POSICION_ACTUAL == POSICION_JUEGO ? POSICION_NIVELES : POSICION_PRESENTACION);
+	}
+
+	// ---
+
 	public void desactivarModulos () {
 		moduloPresentacion.SetActive(false);
 		moduloCategorias.SetActive(false);
