@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 // El juego guarda estado estatico: las pruebas corren de a una.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -80,5 +81,41 @@ public abstract class Partida
     protected static string sprite(string nombre)
     {
         return GameObject.Find(nombre).GetComponent<SpriteRenderer>().sprite?.name;
+    }
+
+    protected static void abrirCategorias()
+    {
+        hacer("tocar BotonCerrarAd", "esperar 1", "tocar BotonJugar", "esperar 2");
+    }
+
+    protected static void empezarRonda(string categoria = "Rock")
+    {
+        abrirCategorias();
+        hacer("tocar " + categoria, "esperar 2");
+    }
+
+    protected static void preguntar()
+    {
+        hacer("tocar CartelAccion", "esperar 4");
+    }
+
+    protected static void responder(bool bien)
+    {
+        hacer("tocar " + (bien ? GameManager.respuestaCorrecta : GameManager.opciones.First(o => o != GameManager.respuestaCorrecta)), "esperar 4");
+    }
+
+    // Las preguntas de la ronda, las primeras "correctas" bien y las demas mal.
+    protected static void jugar(int preguntas, int correctas)
+    {
+        for (int i = 0; i < preguntas; i++)
+        {
+            preguntar();
+            responder(i < correctas);
+        }
+    }
+
+    protected static GameObject bloqueCategoria(string nombre)
+    {
+        return Object.FindObjectsOfType(typeof(BloqueCategoria)).Cast<BloqueCategoria>().Single(b => b.nombre == nombre).gameObject;
     }
 }

@@ -31,9 +31,9 @@ public class ControladorBonus : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		// Bonuses are only checked before question 10; the bool flags keep each bonus from firing
-		// more than once until resetearBonus runs.
-		if (GameManager.numeroPregunta < CANTIDAD_BONUS_MEGA) {
+		// Bonuses are only checked during a round, up to the tenth answer; the bool flags keep each
+		// bonus from firing more than once until resetearBonus runs.
+		if (GameManager.numeroPregunta <= CANTIDAD_BONUS_MEGA && ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_JUEGO) {
 			if (contador == CANTIDAD_BONUS_SIMPLE && !bonusSimple) {
 				bonusSimple = true;
 				mostrarBonus ();

@@ -562,9 +562,9 @@ public class ControladorJuego : MonoBehaviour
     {
         GameManager.jugando = false;
         rc = false;
-        // A timeout costs the same as a wrong answer. The score is not clamped here, unlike in
-        // boton, so it can go negative.
+        // A timeout costs the same as a wrong answer, and the score stays at 0 or more, as in boton.
         GameManager.puntaje -= int.Parse(GameManager.puntajePregunta);
+        GameManager.puntaje = Mathf.Clamp(GameManager.puntaje, 0, 1000000);
         ControladorBonus.contador = 0;
 
         GameObject[] bloquesRespuesta = GameObject.FindGameObjectsWithTag("BloqueRespuesta");
@@ -693,7 +693,7 @@ public class ControladorJuego : MonoBehaviour
                 puntajeGanadoCartel.GetComponent<TextMesh>().text = "0 pts";
             }
 
-            if (GameManager.sonidos == 1)
+            if (GameManager.vibracion == 1)
             {
                 Handheld.Vibrate();
             }

@@ -147,6 +147,7 @@ public class StatsHandler : MonoBehaviour
     {
         if (GameManager.logueado)
         {
+            ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI("CgkInfCL_pwbEAIQBg");
         }
         yield return null;
     }
