@@ -85,7 +85,8 @@ public static class Program
     static void pantalla()
     {
         Console.WriteLine("== Pantalla en x = " + Camera.main.transform.position.x.ToString("0.##", CultureInfo.InvariantCulture));
-        foreach (KeyValuePair<GameObject, string> t in textos().Where(t => t.Key.GetComponent<GUIText>() || aLaVista(t.Key)))
+        List<GameObject> guiTextos = UnityEngine.Object.FindObjectsOfType(typeof(GUIText)).Cast<GUIText>().Select(g => g.gameObject).ToList();
+        foreach (KeyValuePair<GameObject, string> t in textos().Where(t => guiTextos.Contains(t.Key) || aLaVista(t.Key)))
         {
             Console.WriteLine("   " + t.Key.name + ": " + t.Value.Replace("\n", " "));
         }

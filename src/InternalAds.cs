@@ -97,9 +97,9 @@ public class InternalAds : MonoBehaviour {
 		// records that the reward was given.
 		GameManager.monedas += int.Parse(objeto ["monedas"].ToString());
 		PlayerPrefs.SetInt(objeto["paquete"].ToString(), 1);
-		// Unlike cerrarAd, this path does not destroy the popup.
 		_botonApretado = false;
 		GameManager.popup = false;
+		Destroy (gameObject);
 	}
 
 	IEnumerator cerrarAd(){

@@ -273,8 +273,8 @@ public class RecuperarDatos : MonoBehaviour
     }   				
 	#region Cambio por Checkout version exp-1	
     /// <summary>
-    /// Only the first ad is shown, yet every ad image is downloaded, so thumbAd ends up holding the
-    /// image of the last ad.
+    /// Only the first ad is shown, yet every ad image is downloaded; thumbAd keeps the image of the
+    /// first ad.
     /// </summary>
     public IEnumerator getAds()
     {
@@ -322,10 +322,10 @@ public class RecuperarDatos : MonoBehaviour
                         {
                             print("Imagen cargada con exito");
                             Texture2D imgtex = s.texture;
-                            thumbAd = imgtex;
+                            if (i == 0) thumbAd = imgtex;
                         }
                     }
-                    else
+                    else if (i == 0)
                     {
                         thumbAd = null;
                     }

@@ -14,7 +14,8 @@ using System.Web;
 public static class Panel
 {
     static HttpListener servidor;
-    static JsonNode datos;
+    // Lo que sirve, leido de panel.json; una prueba puede agregarle datos.
+    public static JsonNode datos;
     static string carpeta = AppContext.BaseDirectory;
 
     public static void Main(string[] args)
