@@ -73,7 +73,7 @@ namespace UnityEngine
             return new Vector3(c.x + (position.x - Screen.width / 2f) * unidadesPorPixel, c.y + (position.y - Screen.height / 2f) * unidadesPorPixel, position.z);
         }
 
-        public Vector3 WorldToScreenPoint(Vector3 position)
+        internal Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 c = transform.position;
             return new Vector3((position.x - c.x) / unidadesPorPixel + Screen.width / 2f, (position.y - c.y) / unidadesPorPixel + Screen.height / 2f, 0);

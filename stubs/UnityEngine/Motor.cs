@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class Motor
     {
-        public const float DURACION_FRAME = 1f / 30;
+        const float DURACION_FRAME = 1f / 30;
 
         // Lineas que el juego y los sustitutos registran, en orden.
         public static List<string> registro = new List<string>();

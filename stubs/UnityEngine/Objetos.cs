@@ -63,8 +63,6 @@ namespace UnityEngine
             for (int i = 0; i < hallados.Count; i++) arreglo.SetValue(hallados[i], i);
             return (Object[])arreglo;
         }
-
-        public override string ToString() { return name; }
     }
 
     public class GameObject : Object
@@ -202,7 +200,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public string tag => gameObject.tag;
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
@@ -289,7 +287,7 @@ namespace UnityEngine
         public Vector3 localScale = new Vector3(1, 1, 1);
         public Quaternion rotation = Quaternion.identity;
 
-        public Vector3 lossyScale => padre == null ? localScale : Vector3.Scale(padre.lossyScale, localScale);
+        internal Vector3 lossyScale => padre == null ? localScale : Vector3.Scale(padre.lossyScale, localScale);
 
         public Vector3 position
         {

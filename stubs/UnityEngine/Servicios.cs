@@ -64,7 +64,7 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float timeScale { get; set; } = 1;
+        public static float timeScale { get; internal set; } = 1;
     }
 
     public static class PlayerPrefs
@@ -185,7 +185,7 @@ namespace UnityEngine
         internal string clase;
         internal List<string> llamadas = new List<string>();
 
-        public AndroidJavaObject(string className, params object[] args) { clase = className; }
+        public AndroidJavaObject(string className) { clase = className; }
 
         public T Call<T>(string methodName, params object[] args)
         {
