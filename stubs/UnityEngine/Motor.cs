@@ -184,7 +184,12 @@ namespace UnityEngine
         // Awake (la primera vez) y OnEnable de los scripts activos de esos objetos, en orden de alta.
         internal static void activar(IEnumerable<GameObject> grupo)
         {
-            foreach (MonoBehaviour mb in grupo.SelectMany(o => o.componentes.OfType<MonoBehaviour>()).OrderBy(mb => mb.orden).ToList())
+            activar(grupo.SelectMany(o => o.componentes.OfType<MonoBehaviour>()));
+        }
+
+        internal static void activar(IEnumerable<MonoBehaviour> scripts)
+        {
+            foreach (MonoBehaviour mb in scripts.OrderBy(mb => mb.orden).ToList())
             {
                 if (!mb.vivo || !mb.gameObject.activeInHierarchy) continue;
                 if (!mb.despierto)

@@ -119,7 +119,7 @@ namespace UnityEngine
         {
             T c = new T();
             agregar(c);
-            if (c is MonoBehaviour && enEscena && !Motor.construyendo) Motor.activar(new[] { this });
+            if (c is MonoBehaviour mb && enEscena && !Motor.construyendo) Motor.activar(new[] { mb });
             return c;
         }
 
