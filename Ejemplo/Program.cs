@@ -86,7 +86,8 @@ public static class Program
     {
         Console.WriteLine("== Pantalla en x = " + Camera.main.transform.position.x.ToString("0.##", CultureInfo.InvariantCulture));
         List<GameObject> guiTextos = UnityEngine.Object.FindObjectsOfType(typeof(GUIText)).Cast<GUIText>().Select(g => g.gameObject).ToList();
-        foreach (KeyValuePair<GameObject, string> t in textos().Where(t => guiTextos.Contains(t.Key) || aLaVista(t.Key)))
+        List<KeyValuePair<GameObject, string>> activos = textos();
+        foreach (KeyValuePair<GameObject, string> t in activos.Where(t => guiTextos.Contains(t.Key) || aLaVista(t.Key)))
         {
             Console.WriteLine("   " + t.Key.name + ": " + t.Value.Replace("\n", " "));
         }
@@ -94,7 +95,7 @@ public static class Program
         List<Collider2D> colliders = UnityEngine.Object.FindObjectsOfType(typeof(Collider2D)).Cast<Collider2D>().Where(c => aLaVista(c.gameObject)).ToList();
         foreach (Collider2D c in colliders)
         {
-            string texto = textos().Where(t => t.Key.transform.parent == c.transform).Select(t => t.Value).FirstOrDefault();
+            string texto = activos.Where(t => t.Key.transform.parent == c.transform).Select(t => t.Value).FirstOrDefault();
             string nombre = colliders.Count(otro => otro.name == c.name) > 1 && c.transform.parent != null ? c.transform.parent.name + "/" + c.name : c.name;
             tocables.Add(nombre + (texto == null ? "" : " \"" + texto.Replace("\n", " ") + "\""));
         }
