@@ -52,6 +52,9 @@ public static class Escena
         cabecera.botonLogin = botonLogin;
         cabecera.botonShare = botonShare;
         cabecera.imgNavegacion = new[] { sprite("salir"), sprite("volver") };
+        // Tras HeaderPrincipal, que busca Apps: su Awake escala todos los GUIText y apaga los modulos,
+        // cuyos scripts despiertan al activarse.
+        ControladorCamara controlCamara = camaraPrincipal.AddComponent<ControladorCamara>();
 
         // Presentacion (x = 0).
         GameObject presentacion = objeto("Presentacion", null, 0, 0);
@@ -152,8 +155,6 @@ public static class Escena
         bonus.posicionBonus = new Vector3(20, 0, 0);
         bonus.moduloJuego = juego;
 
-        // La ultima: su Awake apaga los modulos, despues de que los demas buscaron lo suyo.
-        ControladorCamara controlCamara = camaraPrincipal.AddComponent<ControladorCamara>();
         controlCamara.moduloPresentacion = presentacion;
         controlCamara.moduloCategorias = categorias;
         controlCamara.moduloJuego = juego;

@@ -22,7 +22,7 @@ public class PruebasAjustes : Partida
         hacer("tocar bloqueRate", "esperar 1", "tocar bloqueLogros", "esperar 1", "tocar bloqueClasificacion", "esperar 1");
         Assert.Equal(1, veces("OpenURL: market://details?id=com.zalrovan.AdivinaLaCancion"));
         Assert.Equal(1, veces("Google Play: logros"));
-        Assert.Equal(1, veces("Google Play: tabla CgkI_fyR2JcREAIQBw"));
+        Assert.Equal(1, veces("Google Play: tabla CgkInfCL_pwbEAIQBg"));
         hacer("tocar botonCerrarPausa", "esperar 2");
         Assert.Null(objeto("Pausa(Clone)"));
         Assert.True(GameManager.clickHabilitado);
@@ -67,7 +67,7 @@ public class PruebasAjustes : Partida
         hacer("tocar BotonCerrarAd", "esperar 1", "tocar BotonRate", "esperar 1", "tocar BotonLogros", "esperar 1", "tocar BotonRanking", "esperar 1");
         Assert.Equal(1, veces("OpenURL: market://details?id=com.zalrovan.AdivinaLaCancion"));
         Assert.Equal(1, veces("Google Play: logros"));
-        Assert.Equal(1, veces("Google Play: tabla"));
+        Assert.Equal(1, veces("Google Play: tabla CgkInfCL_pwbEAIQBg"));
         hacer("tocar BotonLogin/boton", "esperar 1", "tocar BotonLogros", "esperar 1", "tocar BotonRanking", "esperar 1");
         Assert.Equal(1, veces("Google Play: logros"));
         Assert.Equal(1, veces("Google Play: tabla"));

@@ -129,9 +129,15 @@ public class PruebasExtras : Partida
         Assert.Null(objeto("PopupSalir(Clone)"));
         Assert.True(GameManager.clickHabilitado);
         Assert.Equal(ControladorCamara.POSICION_JUEGO, ControladorCamara.POSICION_ACTUAL);
-        hacer("tecla Escape", "esperar 1", "tocar botonSalir", "esperar 2");
+        // Salir mientras aparecen las respuestas.
+        hacer("tocar CartelAccion", "esperar 1.2", "tecla Escape", "tocar botonSalir", "esperar 2");
         Assert.Equal(ControladorCamara.POSICION_NIVELES, ControladorCamara.POSICION_ACTUAL);
         Assert.Equal(40, GameManager.puntaje);
         Assert.Equal(0, ControladorBonus.contador);
+        // La ronda siguiente sigue como siempre al acabarse el tiempo.
+        hacer("tocar Rock", "esperar 3", "tocar CartelAccion", "esperar 28");
+        Assert.Equal(30, GameManager.puntaje);
+        Assert.Equal("siguiente", sprite("CartelAccion"));
+        Assert.Equal(0, veces("Excepcion"));
     }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.Json.Nodes;
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;
@@ -106,8 +107,38 @@ public class PruebasInicio : Partida
     }
 
     [Fact]
+    public void J27_una_imagen_que_falta_muestra_el_error_donde_esta_la_camara()
+    {
+        hacer("tocar BotonCerrarAd", "esperar 1");
+        JsonNode anuncio = Panel.datos["ads"][0], pregunta = Panel.datos["categorias"][0]["preguntas"][1], app = Panel.datos["apps"][1];
+        foreach (JsonNode conImagen in new[] { anuncio, pregunta, app }) conImagen["img"] = "falta.png";
+        try
+        {
+            Application.LoadLevel("Splash");
+            Motor.esperar(2);
+            Assert.Equal(0, objeto("Error(Clone)").transform.position.x);
+            Assert.Null(objeto("InternalAds(Clone)"));
+            hacer("tocar BotonCerrarError", "esperar 2", "tocar BotonJugar", "esperar 2", "tocar Rock", "esperar 2");
+            Assert.Equal(10, objeto("Error(Clone)").transform.position.x);
+            hacer("tocar BotonCerrarError", "esperar 2");
+            Assert.Equal(0, ControladorCamara.POSICION_ACTUAL);
+            hacer("tocar BotonMasJuegos", "esperar 3");
+            Assert.Equal(-10, objeto("Error(Clone)").transform.position.x);
+        }
+        finally
+        {
+            anuncio["img"] = "ad1.png";
+            pregunta["img"] = "pregunta1.png";
+            app["img"] = "app2.png";
+        }
+    }
+
+    [Fact]
     public void J29_los_textos_se_escalan_al_ancho_de_la_pantalla()
     {
         Assert.Equal(30 * 720 / 800, objeto("TextoEstado").GetComponent<GUIText>().fontSize);
+        // Tambien el de la pista, que empieza oculto en la pantalla del juego.
+        GameObject juego = Camera.main.GetComponent<ControladorCamara>().moduloJuego;
+        Assert.Equal(28 * 720 / 800, juego.transform.Find("Ayudas/BloqueTextoPista/TextoPista").GetComponent<GUIText>().fontSize);
     }
 }

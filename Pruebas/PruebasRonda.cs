@@ -211,5 +211,9 @@ public class PruebasRonda : Partida
         Assert.Equal(1, veces("AdMob: intersticial mostrado"));
         jugar(1, 1);
         Assert.Equal(2, veces("AdMob: intersticial mostrado"));
+        // Cada reemplazo se reemplaza a su vez: el siguiente sale tras la novena.
+        jugar(5, 5);
+        Assert.Equal(3, veces("AdMob: intersticial mostrado"));
+        Assert.Equal(4, veces("AdMob: intersticial pedido"));
     }
 }

@@ -82,7 +82,7 @@ public class ControladorBotoneraGP : MonoBehaviour {
 	
 	private IEnumerator cargarRanking () {
 		if (GameManager.logueado) {
-			(Social.Active as PlayGamesPlatform).ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+			(Social.Active as PlayGamesPlatform).ShowLeaderboardUI("CgkInfCL_pwbEAIQBg");
 		}
 		yield return null;
 	}	

@@ -44,6 +44,7 @@ public class ControladorJuego : MonoBehaviour
     private bool tieneImg;
     private GUIText textoPregunta;
     private GameObject[] bloquesRespuesta = new GameObject[4];
+    private GameObject br;
     private string[] ides;
     public GameObject musica;
     public Sprite[] bannersFace = new Sprite[2];
@@ -181,6 +182,9 @@ public class ControladorJuego : MonoBehaviour
                 Destroy(bloque);
             }
         }
+        // El modelo de mostrarRespuestas queda en la escena si se salio de la ronda mientras
+        // aparecian las respuestas.
+        Destroy(br);
 
 
         // A very large negative speed rewinds the game GUI animation almost instantly to its
@@ -731,7 +735,7 @@ public class ControladorJuego : MonoBehaviour
     private IEnumerator mostrarRespuestas()
     {
         int i = 0;
-        GameObject br = Instantiate(Resources.Load("BloqueRespuesta")) as GameObject;
+        br = Instantiate(Resources.Load("BloqueRespuesta")) as GameObject;
         br.transform.localPosition = new Vector3(0, 0.85f, 0);
         GameObject contenido = GameObject.Find("Contenido");
         float separacionEntreBloques = 0.1f;

@@ -84,7 +84,6 @@ public class GameManager : MonoBehaviour
 
         rva.OnAdRewarded += HandleRewardBasedVideoRewarded;
         rva.OnAdClosed += HandleRewardBasedVideoClosed;
-        interstitial.OnAdClosed += new EventHandler<EventArgs>(HandleOnAdClosed);
         
         
     }
@@ -113,6 +112,7 @@ public class GameManager : MonoBehaviour
     private IEnumerator crearIntersticial()
     {
         interstitial = new InterstitialAd("YOUR_INTERSTITIAL_AD_UNIT_ID");
+        interstitial.OnAdClosed += new EventHandler<EventArgs>(HandleOnAdClosed);
         AdRequest request = new AdRequest.Builder().AddTestDevice("YOUR_TEST_DEVICE_ID").Build();
         interstitial.LoadAd(request);
         yield return null;

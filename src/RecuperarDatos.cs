@@ -203,7 +203,8 @@ public class RecuperarDatos : MonoBehaviour
                 PlayerPrefs.SetString("preguntas_" + cat, string.Empty);
                 print("Reinicio PlayerPrefs para la categoria");
             }
-            check = false;
+            // Una imagen que fallo deja check encendido, asi Update muestra el error.
+            check = error;
         }
 
         // The game starts only if no request failed, including the image downloads.
@@ -266,7 +267,7 @@ public class RecuperarDatos : MonoBehaviour
                     i++;
                 }
                 moduloApps.SendMessage("inicializar");
-                check = false;
+                check = error;
             }
             yield return null;
         }
@@ -331,7 +332,7 @@ public class RecuperarDatos : MonoBehaviour
                     }
                     i++;
                 }
-                check = false;
+                check = error;
                 //Elijo el primero que encuentre
                 if (ads != null && ads.Count > 0)
                 {

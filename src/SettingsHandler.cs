@@ -251,7 +251,7 @@ public class SettingsHandler : MonoBehaviour
         {
             // The cast assumes the active social platform is Play Games.
             PlayGamesPlatform obj = (PlayGamesPlatform)Social.Active;
-            obj.ShowLeaderboardUI("CgkI_fyR2JcREAIQBw"); //Le paso el id de la tabla
+            obj.ShowLeaderboardUI("CgkInfCL_pwbEAIQBg"); //Le paso el id de la tabla
             yield return null;
         }
         else
