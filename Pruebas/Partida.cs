@@ -52,6 +52,13 @@ public abstract class Partida
         Motor.esperar(2);
     }
 
+    // Un nuevo arranque del juego: los PlayerPrefs siguen.
+    protected static void relanzar()
+    {
+        Application.LoadLevel("Splash");
+        Motor.esperar(2);
+    }
+
     protected static void hacer(params string[] comandos)
     {
         foreach (string comando in comandos) Program.ejecutar(comando);

@@ -8,13 +8,6 @@ using Object = UnityEngine.Object;
 
 public class PruebasExtras : Partida
 {
-    // Un nuevo arranque del juego: los PlayerPrefs siguen.
-    static void relanzar()
-    {
-        Application.LoadLevel("Splash");
-        Motor.esperar(2);
-    }
-
     [Fact]
     public void J21_el_video_con_recompensa_suma_monedas_y_se_pide_otro()
     {

@@ -114,8 +114,7 @@ public class PruebasInicio : Partida
         foreach (JsonNode conImagen in new[] { anuncio, pregunta, app }) conImagen["img"] = "falta.png";
         try
         {
-            Application.LoadLevel("Splash");
-            Motor.esperar(2);
+            relanzar();
             Assert.Equal(0, objeto("Error(Clone)").transform.position.x);
             Assert.Null(objeto("InternalAds(Clone)"));
             hacer("tocar BotonCerrarError", "esperar 2", "tocar BotonJugar", "esperar 2", "tocar Rock", "esperar 2");
