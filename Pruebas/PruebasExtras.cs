@@ -48,7 +48,7 @@ public class PruebasExtras : Partida
         byte[] png = File.ReadAllBytes(archivo);
         Assert.Equal(720, png[18] << 8 | png[19]);
         Assert.Equal(1280, png[22] << 8 | png[23]);
-        Assert.Contains("setType(image/jpeg)", inicio);
+        Assert.Contains("setType(image/png)", inicio);
     }
 
     [Fact]

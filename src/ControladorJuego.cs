@@ -146,7 +146,9 @@ public class ControladorJuego : MonoBehaviour
         // The file name comes from the time to the second, so two shares within the same second
         // overwrite each other.
         string destination = Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
-        // capturaDePantalla is filled only by TakeScreenshot, which runs after the answers appear.
+        // capturaDePantalla is filled by TakeScreenshot after the answers appear; before the first
+        // question it is taken now.
+        if (capturaDePantalla == null) yield return StartCoroutine(TakeScreenshot());
         File.WriteAllBytes(destination, capturaDePantalla);
         if (!Application.isEditor)
         {
@@ -159,7 +161,7 @@ public class ControladorJuego : MonoBehaviour
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "¿Cuanto Sabes de Primaria?");
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "Descargala en <a href=\"https://play.google.com/store/apps/details?id=com.example.primaryquiz\">Google Play</a>");
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

@@ -75,13 +75,12 @@ public class ControladorLogin : MonoBehaviour {
             GameManager.logueado = false;
             PlayerPrefs.SetInt("aceptaLogueo", 0);
             determinarEstado();
+            clickAutorizado = true;
         }
         else
         {
             mostrarLogueo();
         }
-
-        clickAutorizado = true;
     }
 
     public void determinarAccion()
@@ -104,6 +103,8 @@ public class ControladorLogin : MonoBehaviour {
             PlayGamesPlatform.Activate();
             textoEstado.SetActive(true);
             textoEstado.GetComponent<GUIText>().text = "Por favor espere...";
+            // El boton vuelve a responder cuando llega la respuesta del inicio de sesion.
+            clickAutorizado = false;
             Social.localUser.Authenticate((bool success) => {
                 if (success)
                 {
@@ -126,6 +127,7 @@ public class ControladorLogin : MonoBehaviour {
                 {
                     botonJugar.GetComponent<Animation>().Play("botonJugar");
                 }
+                clickAutorizado = true;
 
             });
         }

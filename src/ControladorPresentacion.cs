@@ -46,7 +46,7 @@ public class ControladorPresentacion : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKey(KeyCode.Space))
+        if (Input.GetKey(KeyCode.Space) && !botonApretado)
         {
             StartCoroutine(boton(GameObject.Find("BotonJugar"), "mostrarPantallaNiveles"));
         }

@@ -33,7 +33,7 @@ public class ControladorStore : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        if(Input.GetKey(KeyCode.Escape))
+        if(Input.GetKey(KeyCode.Escape) && !botonApretado)
         {
             StartCoroutine(cerrarStore());
         }
@@ -117,6 +117,7 @@ public class ControladorStore : MonoBehaviour {
 
     private IEnumerator cerrarStore()
     {
+        botonApretado = true;
         GetComponent<Animation>()["abrirStore"].speed = -1;
         GetComponent<Animation>()["abrirStore"].normalizedTime = 1;
         GetComponent<Animation>().Play("abrirStore");

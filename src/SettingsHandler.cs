@@ -85,6 +85,7 @@ public class SettingsHandler : MonoBehaviour
 
     IEnumerator cerrarSettings(GameObject o)
     {
+        botonApretado = true;
         // Dividing speed by timeScale and multiplying the wait by it keeps the button animation at
         // normal speed while the game is paused, for example with timeScale 0.5.
         o.GetComponent<Animation>()["boton"].speed = o.GetComponent<Animation>()["boton"].speed / Time.timeScale;
