@@ -9,7 +9,7 @@ public class PruebasAjustes : Partida
     }
 
     [Fact]
-    public void J18_los_ajustes_del_juego_cambian_sonido_y_vibracion_y_vuelven_a_la_ronda()
+    public void los_ajustes_del_juego_cambian_sonido_y_vibracion_y_vuelven_a_la_ronda()
     {
         empezarRonda();
         hacer("tocar BotonSettings", "esperar 2");
@@ -32,7 +32,7 @@ public class PruebasAjustes : Partida
     }
 
     [Fact]
-    public void J18_sin_sesion_los_ajustes_avisan_3_segundos_y_el_menu_lleva_a_la_presentacion()
+    public void sin_sesion_los_ajustes_avisan_3_segundos_y_el_menu_lleva_a_la_presentacion()
     {
         hacer("tocar BotonLogin/boton", "esperar 1");
         empezarRonda();
@@ -47,7 +47,7 @@ public class PruebasAjustes : Partida
     }
 
     [Fact]
-    public void J19_los_botones_de_la_presentacion_apagan_el_sonido_y_la_vibracion()
+    public void los_botones_de_la_presentacion_apagan_el_sonido_y_la_vibracion()
     {
         hacer("tocar BotonCerrarAd", "esperar 1", "tocar botonSonidosOn", "esperar 1", "tocar botonVibracionOn", "esperar 1");
         Assert.Equal("sonidosOff", sprite("botonSonidosOn"));
@@ -62,7 +62,7 @@ public class PruebasAjustes : Partida
     }
 
     [Fact]
-    public void J20_calificar_logros_y_ranking_desde_la_presentacion_solo_con_sesion()
+    public void calificar_logros_y_ranking_desde_la_presentacion_solo_con_sesion()
     {
         hacer("tocar BotonCerrarAd", "esperar 1", "tocar BotonRate", "esperar 1", "tocar BotonLogros", "esperar 1", "tocar BotonRanking", "esperar 1");
         Assert.Equal(1, veces("OpenURL: market://details?id=com.zalrovan.AdivinaLaCancion"));

@@ -16,7 +16,7 @@ public class PruebasAyudas : Partida
     }
 
     [Fact]
-    public void J13_la_pista_se_muestra_gasta_una_y_se_oculta_al_terminar_la_pregunta()
+    public void la_pista_se_muestra_gasta_una_y_se_oculta_al_terminar_la_pregunta()
     {
         PlayerPrefs.SetInt("ayuda_pista", 2);
         empezarRonda();
@@ -30,7 +30,7 @@ public class PruebasAyudas : Partida
     }
 
     [Fact]
-    public void J14_el_50_50_quita_dos_opciones_incorrectas()
+    public void el_50_50_quita_dos_opciones_incorrectas()
     {
         PlayerPrefs.SetInt("ayuda_50", 1);
         empezarRonda();
@@ -43,7 +43,7 @@ public class PruebasAyudas : Partida
     }
 
     [Fact]
-    public void J15_el_comodin_responde_bien_como_un_toque()
+    public void el_comodin_responde_bien_como_un_toque()
     {
         PlayerPrefs.SetInt("ayuda_comodin", 1);
         empezarRonda();
@@ -57,7 +57,7 @@ public class PruebasAyudas : Partida
     }
 
     [Fact]
-    public void J16_sin_ayudas_suena_el_error_y_una_sola_ayuda_por_pregunta()
+    public void sin_ayudas_suena_el_error_y_una_sola_ayuda_por_pregunta()
     {
         PlayerPrefs.SetInt("ayuda_pista", 1);
         PlayerPrefs.SetInt("ayuda_50", 1);
@@ -76,7 +76,7 @@ public class PruebasAyudas : Partida
     }
 
     [Fact]
-    public void J17_la_tienda_canjea_con_monedas_suficientes_y_se_cierra_con_boton_o_escape()
+    public void la_tienda_canjea_con_monedas_suficientes_y_se_cierra_con_boton_o_escape()
     {
         empezarRonda();
         GameManager.monedas = 150;

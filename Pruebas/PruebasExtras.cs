@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 public class PruebasExtras : Partida
 {
     [Fact]
-    public void J21_el_video_con_recompensa_suma_monedas_y_se_pide_otro()
+    public void el_video_con_recompensa_suma_monedas_y_se_pide_otro()
     {
         empezarRonda();
         Assert.True(objeto("BotonMostrarVideo").activeSelf);
@@ -20,7 +20,7 @@ public class PruebasExtras : Partida
     }
 
     [Fact]
-    public void J22_los_incentivos_de_google_play_y_facebook_pagan_una_sola_vez()
+    public void los_incentivos_de_google_play_y_facebook_pagan_una_sola_vez()
     {
         empezarRonda();
         hacer("tocar BotonGooglePlay", "esperar 1", "tocar BotonFacebook", "esperar 1");
@@ -37,7 +37,7 @@ public class PruebasExtras : Partida
     }
 
     [Fact]
-    public void J23_compartir_la_pregunta_escribe_la_captura_y_la_manda()
+    public void compartir_la_pregunta_escribe_la_captura_y_la_manda()
     {
         empezarRonda();
         preguntar();
@@ -52,7 +52,7 @@ public class PruebasExtras : Partida
     }
 
     [Fact]
-    public void J24_mas_juegos_lista_las_apps_con_su_imagen_y_abre_la_tocada()
+    public void mas_juegos_lista_las_apps_con_su_imagen_y_abre_la_tocada()
     {
         hacer("tocar BotonCerrarAd", "esperar 1", "tocar BotonMasJuegos", "esperar 3");
         BloqueApp[] bloques = Object.FindObjectsOfType(typeof(BloqueApp)).Cast<BloqueApp>().ToArray();
@@ -72,7 +72,7 @@ public class PruebasExtras : Partida
     }
 
     [Fact]
-    public void J25_descargar_el_anuncio_propio_paga_una_vez_lo_cierra_y_no_vuelve()
+    public void descargar_el_anuncio_propio_paga_una_vez_lo_cierra_y_no_vuelve()
     {
         GameObject anuncio = objeto("InternalAds(Clone)");
         Assert.Equal("Descarga \"Trivia de Series\"\ny gana +100 monedas!", texto("TextoHeader"));
@@ -90,7 +90,7 @@ public class PruebasExtras : Partida
     }
 
     [Fact]
-    public void J25_con_dos_anuncios_se_muestra_el_primero_con_su_imagen_y_cerrar_no_paga()
+    public void con_dos_anuncios_se_muestra_el_primero_con_su_imagen_y_cerrar_no_paga()
     {
         JsonArray anuncios = Panel.datos["ads"].AsArray();
         anuncios.Add(new JsonObject { ["color_fondo"] = "0,0,255", ["nombre"] = "Otra", ["monedas"] = "50", ["paquete"] = "com.ejemplo.otra", ["img"] = "ad2.png" });
@@ -110,7 +110,7 @@ public class PruebasExtras : Partida
     }
 
     [Fact]
-    public void J26_escape_en_la_ronda_abre_la_salida_continuar_vuelve_y_salir_va_a_las_categorias()
+    public void escape_en_la_ronda_abre_la_salida_continuar_vuelve_y_salir_va_a_las_categorias()
     {
         PlayerPrefs.SetInt("puntaje", 40);
         GameManager.puntaje = 40;

@@ -7,7 +7,7 @@ using Xunit;
 public class PruebasInicio : Partida
 {
     [Fact]
-    public void J1_el_splash_lleva_a_la_presentacion_con_anuncios_y_analitica()
+    public void el_splash_lleva_a_la_presentacion_con_anuncios_y_analitica()
     {
         Assert.True(objeto("Presentacion").activeInHierarchy);
         Assert.Equal(0, ControladorCamara.POSICION_ACTUAL);
@@ -19,7 +19,7 @@ public class PruebasInicio : Partida
     }
 
     [Fact]
-    public void J28_la_alerta_se_muestra_arriba_escalada_y_se_va_a_los_30_segundos()
+    public void la_alerta_se_muestra_arriba_escalada_y_se_va_a_los_30_segundos()
     {
         Screen.width = 1080;
         Alerta.mostrarAlerta("Hola");
@@ -33,7 +33,7 @@ public class PruebasInicio : Partida
     }
 
     [Fact]
-    public void J2_la_sesion_se_abre_al_final_de_la_presentacion_y_el_boton_la_cierra_y_la_abre()
+    public void la_sesion_se_abre_al_final_de_la_presentacion_y_el_boton_la_cierra_y_la_abre()
     {
         Assert.True(GameManager.logueado);
         Assert.Equal("Perfecto!", guiTexto("TextoEstado"));
@@ -50,7 +50,7 @@ public class PruebasInicio : Partida
     }
 
     [Fact]
-    public void J2_una_sesion_rechazada_borra_el_texto_y_no_se_vuelve_a_pedir()
+    public void una_sesion_rechazada_borra_el_texto_y_no_se_vuelve_a_pedir()
     {
         hacer("tocar BotonLogin/boton", "esperar 1");
         PlayGamesPlatform.rechazarInicio = true;
@@ -61,7 +61,7 @@ public class PruebasInicio : Partida
     }
 
     [Fact]
-    public void J3_se_va_y_se_vuelve_entre_pantallas_y_se_sale_desde_la_presentacion()
+    public void se_va_y_se_vuelve_entre_pantallas_y_se_sale_desde_la_presentacion()
     {
         hacer("tocar BotonCerrarAd", "esperar 1", "tocar BotonJugar", "esperar 2");
         Assert.Equal(ControladorCamara.POSICION_NIVELES, ControladorCamara.POSICION_ACTUAL);
@@ -85,7 +85,7 @@ public class PruebasInicio : Partida
     }
 
     [Fact]
-    public void J4_compartir_la_app_desde_el_encabezado()
+    public void compartir_la_app_desde_el_encabezado()
     {
         hacer("tocar BotonCerrarAd", "esperar 1", "tocar BotonShare/boton", "esperar 2");
         string inicio = Motor.registro.Single(l => l.Contains("startActivity"));
@@ -94,7 +94,7 @@ public class PruebasInicio : Partida
     }
 
     [Fact]
-    public void J27_sin_panel_el_error_sale_donde_esta_la_camara_y_al_cerrarlo_se_vuelve()
+    public void sin_panel_el_error_sale_donde_esta_la_camara_y_al_cerrarlo_se_vuelve()
     {
         hacer("tocar BotonCerrarAd", "esperar 1");
         GameManager.urlWebServer = "http://127.0.0.1:9/";
@@ -107,7 +107,7 @@ public class PruebasInicio : Partida
     }
 
     [Fact]
-    public void J27_una_imagen_que_falta_muestra_el_error_donde_esta_la_camara()
+    public void una_imagen_que_falta_muestra_el_error_donde_esta_la_camara()
     {
         hacer("tocar BotonCerrarAd", "esperar 1");
         JsonNode anuncio = Panel.datos["ads"][0], pregunta = Panel.datos["categorias"][0]["preguntas"][1], app = Panel.datos["apps"][1];
@@ -133,7 +133,7 @@ public class PruebasInicio : Partida
     }
 
     [Fact]
-    public void J29_los_textos_se_escalan_al_ancho_de_la_pantalla()
+    public void los_textos_se_escalan_al_ancho_de_la_pantalla()
     {
         Assert.Equal(30 * 720 / 800, objeto("TextoEstado").GetComponent<GUIText>().fontSize);
         // Tambien el de la pista, que empieza oculto en la pantalla del juego.

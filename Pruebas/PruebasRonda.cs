@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 public class PruebasRonda : Partida
 {
     [Fact]
-    public void J5_la_lista_de_categorias_con_candados_records_y_limites()
+    public void la_lista_de_categorias_con_candados_records_y_limites()
     {
         PlayerPrefs.SetInt("porcentaje_categoria_1", 80);
         PlayerPrefs.SetInt("porcentaje_categoria_2", 40);
@@ -30,7 +30,7 @@ public class PruebasRonda : Partida
     }
 
     [Fact]
-    public void J6_una_categoria_abierta_baja_sus_preguntas_e_imagenes_y_empieza_el_juego()
+    public void una_categoria_abierta_baja_sus_preguntas_e_imagenes_y_empieza_el_juego()
     {
         empezarRonda();
         RecuperarDatos datos = Camera.main.GetComponent<RecuperarDatos>();
@@ -45,7 +45,7 @@ public class PruebasRonda : Partida
     }
 
     [Fact]
-    public void J7_preguntar_muestra_la_pregunta_las_opciones_mezcladas_el_tiempo_y_guarda_el_id()
+    public void preguntar_muestra_la_pregunta_las_opciones_mezcladas_el_tiempo_y_guarda_el_id()
     {
         empezarRonda();
         preguntar();
@@ -66,7 +66,7 @@ public class PruebasRonda : Partida
     }
 
     [Fact]
-    public void J7_el_historial_se_manda_y_se_borra_pasadas_300_o_cuando_el_panel_lo_pide()
+    public void el_historial_se_manda_y_se_borra_pasadas_300_o_cuando_el_panel_lo_pide()
     {
         PlayerPrefs.SetString("preguntas_1", "1;2;3;4;5;6;7;8;9");
         empezarRonda();
@@ -84,7 +84,7 @@ public class PruebasRonda : Partida
     }
 
     [Fact]
-    public void J8_responder_bien_suma_y_mal_resta_sin_bajar_de_cero_y_vibra()
+    public void responder_bien_suma_y_mal_resta_sin_bajar_de_cero_y_vibra()
     {
         hacer("tocar BotonCerrarAd", "esperar 1", "tocar botonSonidosOn", "esperar 1");
         empezarRonda();
@@ -112,7 +112,7 @@ public class PruebasRonda : Partida
     }
 
     [Fact]
-    public void J9_al_acabarse_el_tiempo_cuenta_como_mal_sin_bajar_de_cero()
+    public void al_acabarse_el_tiempo_cuenta_como_mal_sin_bajar_de_cero()
     {
         empezarRonda();
         jugar(1, 1);
@@ -129,7 +129,7 @@ public class PruebasRonda : Partida
     }
 
     [Fact]
-    public void J10_cinco_seguidas_dan_el_bonus_y_diez_el_mega_bonus()
+    public void cinco_seguidas_dan_el_bonus_y_diez_el_mega_bonus()
     {
         empezarRonda();
         jugar(4, 4);
@@ -149,7 +149,7 @@ public class PruebasRonda : Partida
     }
 
     [Fact]
-    public void J11_los_resultados_guardan_todo_desbloquean_y_vuelven_a_las_categorias()
+    public void los_resultados_guardan_todo_desbloquean_y_vuelven_a_las_categorias()
     {
         PlayerPrefs.SetInt("ayuda_pista", 2);
         empezarRonda();
@@ -187,7 +187,7 @@ public class PruebasRonda : Partida
     }
 
     [Fact]
-    public void J11_setenta_por_ciento_aprueba_y_menos_reprueba_con_la_frase_de_su_record()
+    public void setenta_por_ciento_aprueba_y_menos_reprueba_con_la_frase_de_su_record()
     {
         empezarRonda();
         jugar(10, 7);
@@ -202,7 +202,7 @@ public class PruebasRonda : Partida
     }
 
     [Fact]
-    public void J12_el_intersticial_sale_en_la_presentacion_y_tras_cuatro_preguntas_y_se_reemplaza()
+    public void el_intersticial_sale_en_la_presentacion_y_tras_cuatro_preguntas_y_se_reemplaza()
     {
         empezarRonda();
         Assert.Equal(1, veces("AdMob: intersticial mostrado"));
