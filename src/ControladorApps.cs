@@ -125,7 +125,7 @@ public class ControladorApps : MonoBehaviour {
 			go.AddComponent<BloqueApp> ();
 			go.GetComponent<BloqueApp> ().url = app ["url"].ToString ();
 			go.transform.parent = transform.Find ("ContenedorBloquesApps");
-			Vector3 nuevaPosicion = new Vector3 (-10, referenciaTop.transform.position.y - (medidas.y * i), go.transform.position.z);
+			Vector3 nuevaPosicion = new Vector3 (ControladorCamara.POSICION_APPS, referenciaTop.transform.position.y - (medidas.y * i), go.transform.position.z);
 			go.transform.position = nuevaPosicion;
 			go.transform.Find ("Container").Find ("nombreApp").GetComponent<TextMesh> ().text = app ["nombre"].ToString ();
 			go.transform.Find ("Container").Find ("comentarioApp").GetComponent<TextMesh> ().text = app ["comentario"].ToString ();

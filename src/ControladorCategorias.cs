@@ -41,7 +41,7 @@ public class ControladorCategorias : MonoBehaviour {
 	private Vector2 		posTemp;
 
 	void Awake () {
-		cargando = Instantiate(Resources.Load("CargandoGrande"),new Vector3(10,1), Quaternion.identity) as GameObject;
+		cargando = Instantiate(Resources.Load("CargandoGrande"),new Vector3(ControladorCamara.POSICION_NIVELES,1), Quaternion.identity) as GameObject;
 		cargando.SetActive(false);
 		titulo = null;
 		Debug.Log("Entro");
@@ -64,7 +64,7 @@ public class ControladorCategorias : MonoBehaviour {
 	/// </summary>
 	void inicializar () {
 		GameObject[] bloquesCategoria = GameObject.FindGameObjectsWithTag("BloqueCategoria");
-		transform.position = new Vector3(10, 0,0);
+		transform.position = new Vector3(ControladorCamara.POSICION_NIVELES, 0,0);
 		if (bloquesCategoria.Length == 0) {
 			mostrarCargando();
 			StartCoroutine(imprimirBloquesCategorias());
@@ -78,7 +78,7 @@ public class ControladorCategorias : MonoBehaviour {
 		//Atajo para desarrollo.
 		if (Input.GetKey(KeyCode.Space)) { StartCoroutine(cargarPreguntas(GameObject.Find("BloqueCategoria(Clone)"))); }
 		//Atajo para desarrollo. (Back)
-		if (Input.GetKey(KeyCode.Escape) && ControladorCamara.POSICION_ACTUAL == 10) { Camera.main.SendMessage("cambiarCamara"); }
+		if (Input.GetKey(KeyCode.Escape) && ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_NIVELES) { Camera.main.SendMessage("cambiarCamara"); }
 
 		float temp = 0f; //Variable visualizar si hay algun problema con los calculos de la posición.
 		float recorrido = 0f; //Contiene el valor de cúanto se ha recorrido y la dirección en la que se mueve la pantalla.
@@ -290,7 +290,7 @@ public class ControladorCategorias : MonoBehaviour {
 
 	void comenzarJuego(){
 		ocultarCargando();
-		Camera.main.SendMessage("cambiarCamara",20);
+		Camera.main.SendMessage("cambiarCamara",ControladorCamara.POSICION_JUEGO);
 	}
 
 	void mostrarCargando(){

@@ -332,8 +332,8 @@ public class ControladorJuego : MonoBehaviour
 
     IEnumerator volverCategorias()
     {
-        // Camera position 20 is checked before asking the camera to switch back.
-        if (ControladorCamara.POSICION_ACTUAL == 20)
+        // The camera must be on the game before it is asked to switch back.
+        if (ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_JUEGO)
         {
             Camera.main.SendMessage("cambiarCamara");
         }

@@ -95,12 +95,12 @@ public class ControladorPresentacion : MonoBehaviour
 
     private void mostrarApps()
     {
-        Camera.main.SendMessage("cambiarCamara", -10);
+        Camera.main.SendMessage("cambiarCamara", ControladorCamara.POSICION_APPS);
     }
 
     private IEnumerator mostrarPantallaNiveles()
     {
-        Camera.main.SendMessage("cambiarCamara", 10);
+        Camera.main.SendMessage("cambiarCamara", ControladorCamara.POSICION_NIVELES);
 
         return null;
     }

@@ -93,8 +93,8 @@ public class HeaderPrincipal : MonoBehaviour {
 
 	public void determinarNavegacion(){
 		GameObject icono = botonNavegacion.transform.Find ("boton").gameObject;
-		// Position 0 shows the exit icon; any other camera position shows the back icon.
-		if(ControladorCamara.POSICION_ACTUAL == 0){
+		// The presentation shows the exit icon; any other camera position shows the back icon.
+		if(ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_PRESENTACION){
 			icono.GetComponent<SpriteRenderer>().sprite = imgNavegacion[0];
 		} else{
 			icono.GetComponent<SpriteRenderer>().sprite = imgNavegacion[1];
@@ -163,14 +163,14 @@ public class HeaderPrincipal : MonoBehaviour {
 			o.GetComponent<Animation>().Play ("boton");
 			yield return new WaitForSeconds (o.GetComponent<Animation>()["boton"].length*2f);
 		}
-		// Positions 10 and -10 both return to 0; -10 also closes the apps module. At 0 the app
-		// quits.
-		if(ControladorCamara.POSICION_ACTUAL == 10 ){
-			Camera.main.GetComponent<ControladorCamara> ().cambiarCamara (0);
-		} else if(ControladorCamara.POSICION_ACTUAL == 0 ){
+		// The categories and the apps both return to the presentation; the apps also close their
+		// module. At the presentation the app quits.
+		if(ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_NIVELES ){
+			Camera.main.GetComponent<ControladorCamara> ().cambiarCamara (ControladorCamara.POSICION_PRESENTACION);
+		} else if(ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_PRESENTACION ){
 			Application.Quit();
-		} else if(ControladorCamara.POSICION_ACTUAL == -10 ){
-			Camera.main.GetComponent<ControladorCamara> ().cambiarCamara (0);
+		} else if(ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_APPS ){
+			Camera.main.GetComponent<ControladorCamara> ().cambiarCamara (ControladorCamara.POSICION_PRESENTACION);
 			moduloApps.GetComponent<ControladorApps>().salir();
 		}
         // Any other position falls through and just clears the flag.

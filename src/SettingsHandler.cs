@@ -133,7 +133,7 @@ public class SettingsHandler : MonoBehaviour
         GameManager.clickHabilitado = true;
         GameManager.popup = false;
         Destroy(gameObject);
-        Camera.main.GetComponent<ControladorCamara>().cambiarCamara(0);
+        Camera.main.GetComponent<ControladorCamara>().cambiarCamara(ControladorCamara.POSICION_PRESENTACION);
     }
 
     IEnumerator rate()

@@ -110,10 +110,10 @@ public class StatsHandler : MonoBehaviour
         GetComponent<Animation>()["pantallaStats"].normalizedTime = 1;
         GetComponent<Animation>().Play("pantallaStats");
         yield return new WaitForSeconds(GetComponent<Animation>()["pantallaStats"].length);
-        // The interstitial is requested through the camera before it switches back to the game
-        // view.
+        // The interstitial is requested through the camera before it switches back to the
+        // categories.
         Camera.main.SendMessage("crearIntersticial");
-        Camera.main.SendMessage("cambiarCamara", 10); //Cambio a la camara del juego
+        Camera.main.SendMessage("cambiarCamara", ControladorCamara.POSICION_NIVELES); //Cambio a la camara de las categorias
         intersticialMostrado = false;
         Destroy(gameObject);
     }
