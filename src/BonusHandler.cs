@@ -43,7 +43,7 @@ public class BonusHandler : MonoBehaviour {
 		//setea la reproduccion a reversa
 		// y redirige que el tiempo actual sea el tiempo del final de la animacion
 		// recien ahi reproduce la animacion y la destruye despues de terminar.
-		yield return new WaitForSeconds(3f);
+		yield return new WaitForSeconds(ControladorBonus.DURACION_BONUS);
 		// Negative speed with normalizedTime 1 starts playback at the last frame and runs to the
 		// first; with normalizedTime 0 nothing would play.
 		gameObject.GetComponent<Animation> ()["bonus"].speed = -1;
@@ -58,13 +58,13 @@ public class BonusHandler : MonoBehaviour {
 			ReproducirSonido.sonido(sonidoBonusSimple, this.transform.position);
 			// The simple bonus always shows X5 and the mega bonus X10; the points come from
 			// ControladorBonus.
-			string xBonus = "X" + 5;
+			string xBonus = "X" + ControladorBonus.CANTIDAD_BONUS_SIMPLE;
 			cantidadBonus.GetComponent<TextMesh> ().text = xBonus;
 			xBonus = "+" + ControladorBonus.puntajeBonusSimple;
 			cantidadPuntaje.GetComponent<TextMesh> ().text = xBonus;
 		} else {
 			ReproducirSonido.sonido(sonidoBonusMega, this.transform.position);
-			string xBonus = "X" + 10;
+			string xBonus = "X" + ControladorBonus.CANTIDAD_BONUS_MEGA;
 			cantidadBonus.GetComponent<TextMesh> ().text = xBonus;
 			xBonus = "+" + ControladorBonus.puntajeBonusMega;
 			cantidadPuntaje.GetComponent<TextMesh> ().text = xBonus;

@@ -66,7 +66,7 @@ public class ControladorBonus : MonoBehaviour {
 	private void setPuntajes () {
 		// The question's score is stored as text; e.g. "20" gives 100 for the simple bonus and 200
 		// for the mega. A non-numeric value throws.
-		puntajeBonusSimple = int.Parse(GameManager.puntajePregunta) * 5;
-		puntajeBonusMega = int.Parse(GameManager.puntajePregunta) * 10;
+		puntajeBonusSimple = int.Parse(GameManager.puntajePregunta) * CANTIDAD_BONUS_SIMPLE;
+		puntajeBonusMega = int.Parse(GameManager.puntajePregunta) * CANTIDAD_BONUS_MEGA;
 	}		
 }

@@ -231,8 +231,9 @@ public class ControladorCategorias : MonoBehaviour {
 				// Saved percentage is clamped to 0..100 before choosing the style and scaling the
 				// bar.
 				int porcentaje = Mathf.Clamp(PlayerPrefs.GetInt("porcentaje_categoria_"+categoria["id"].ToString()),0,100);
-				// At 70% or more the first sprite and colour are used; below that the second.
-				if(porcentaje >= 70){
+				// At the required percentage or more the first sprite and colour are used; below that the
+				// second.
+				if(porcentaje >= GameManager.PORCENTAJE_REQUERIDO){
 					extra.GetComponent<SpriteRenderer>().sprite = extras[0];
 					fondoVariable.GetComponent<SpriteRenderer>().color = coloresPorcentaje[0];
 				}else{

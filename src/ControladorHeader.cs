@@ -37,7 +37,7 @@ public class ControladorHeader : MonoBehaviour {
 			puntajeActual = GameManager.puntaje;
 		}
 		if (GameManager.numeroPregunta != numeroPreguntaActual){
-			preguntasRealizadas.GetComponent<GUIText>().text = GameManager.numeroPregunta.ToString() +"/"+ 10;
+			preguntasRealizadas.GetComponent<GUIText>().text = GameManager.numeroPregunta.ToString() +"/"+ GameManager.PREGUNTAS_POR_RONDA;
 		}
 		//Si esta jugando y puede responder.
 		if (GameManager.jugando && GameManager.tiempoRespuesta > 0){

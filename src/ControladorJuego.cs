@@ -540,9 +540,9 @@ public class ControladorJuego : MonoBehaviour
         img.SetActive(false);
 
         yield return new WaitForSeconds(GetComponent<Animation>()["mostrarGUIJuego"].length);
-        // 10 is the round length: numeroPregunta has already been incremented by cargarPregunta,
-        // so it reaches 10 after the tenth question.
-        if (GameManager.numeroPregunta < 10)
+        // numeroPregunta has already been incremented by cargarPregunta, so it reaches the round
+        // length after the last question.
+        if (GameManager.numeroPregunta < GameManager.PREGUNTAS_POR_RONDA)
         {
             StartCoroutine(mostrarCartelAccion());
             fondoNegro = Instantiate(Resources.Load("fondoNegro")) as GameObject;
@@ -624,8 +624,9 @@ public class ControladorJuego : MonoBehaviour
         mensaje.GetComponent<Animation>()["mensajeRespuesta"].normalizedTime = 0;
         mensaje.GetComponent<Animation>().Play("mensajeRespuesta");
 
-        // The result message stays on screen for 2 seconds before both animations run backwards.
-        yield return new WaitForSeconds(2f);
+        // The result message stays on screen for DURACION_CARTEL seconds before both animations run
+        // backwards.
+        yield return new WaitForSeconds(GameManager.DURACION_CARTEL);
 
         ayudas.SendMessage("ocultarPista");
         mensaje.GetComponent<Animation>()["mensajeRespuesta"].speed = -1;
@@ -679,7 +680,7 @@ public class ControladorJuego : MonoBehaviour
             }
 
             GameManager.respuestasCorrectas++;
-            GameManager.monedas += 10;
+            GameManager.monedas += GameManager.MONEDAS_POR_PREGUNTA;
 
         }
         else

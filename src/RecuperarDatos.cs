@@ -133,8 +133,8 @@ public class RecuperarDatos : MonoBehaviour
 
         //Controlo la cantidad de preguntas que puedo enviar en el PlayerPref
         string[] preguntas = p.Split(char.Parse(";")); //Seran 300 preguntas
-        // When the history grows past 300 entries it is wiped, so the form field stays bounded.
-        if (preguntas.Length > 300)
+        // When the history grows past the maximum it is wiped, so the form field stays bounded.
+        if (preguntas.Length > GameManager.CANTIDAD_MAXIMA_PREGUNTAS_REPETIDAS)
         {
             PlayerPrefs.SetString("preguntas_" + cat, string.Empty);
         }
@@ -142,7 +142,7 @@ public class RecuperarDatos : MonoBehaviour
         // Read again so the request sends the emptied value when it was just cleared.
         p = PlayerPrefs.GetString("preguntas_" + cat);
         WWWForm form = new WWWForm();
-        form.AddField("cantidad", 10);
+        form.AddField("cantidad", GameManager.PREGUNTAS_POR_RONDA);
         form.AddField("preguntas_repetidas", p);
         form.AddField("categoria", cat);
         WWW w = new WWW(GameManager.urlWebServer + "request/preguntas/" + GameManager.paquete, form);

@@ -177,7 +177,7 @@ public class StatsHandler : MonoBehaviour
         GameObject categoria = transform.Find("categoriaStats").gameObject;
         categoria.GetComponent<TextMesh>().text = GameManager.nombreCategoriaActual;
         //Obtengo el porcentaje segun la respuesta
-        int porcentaje = ((GameManager.respuestasCorrectas * 100)/10);
+        int porcentaje = ((GameManager.respuestasCorrectas * 100)/GameManager.PREGUNTAS_POR_RONDA);
         //Dibujo el porcentaje
         GameObject porcentajeCategoria = transform.Find("porcentajeCategoria").gameObject;
         porcentajeCategoria.GetComponent<TextMesh>().text = porcentaje + "%";
@@ -193,8 +193,8 @@ public class StatsHandler : MonoBehaviour
         //Obtengo el record
         int prefCategoria = PlayerPrefs.GetInt("porcentaje_categoria_" + GameManager.categoriaActual);
         string frase = string.Empty;
-        // Below 70 percent the level counts as failed; 70 or more passes.
-        if (porcentaje < 70)
+        // Below the required percentage the level counts as failed; reaching it passes.
+        if (porcentaje < GameManager.PORCENTAJE_REQUERIDO)
         {
             barra.GetComponent<SpriteRenderer>().color = coloresPorcentaje[1]; //Pinto en rojo la barra
             GameObject textoTestResultado = transform.Find("TextoTipoPrueba").gameObject;
@@ -208,7 +208,7 @@ public class StatsHandler : MonoBehaviour
             }
             else
             {
-                frase = "Necesitas responder correctamente el " + 70 + "% de \nlas preguntas para poder completar el nivel";
+                frase = "Necesitas responder correctamente el " + GameManager.PORCENTAJE_REQUERIDO + "% de \nlas preguntas para poder completar el nivel";
             }
             textoFracaso.GetComponent<TextMesh>().text = frase;
         }
