@@ -14,10 +14,9 @@ public class Alerta : MonoBehaviour {
 		textoAsd.GetComponent<GUIText> ().anchor = TextAnchor.UpperCenter;
 		textoAsd.GetComponent<GUIText> ().alignment = TextAlignment.Center;
 		int tamLetra = 15;
-		int resScreenHeight = Screen.width;
 		// Font size is proportional to Screen.width with 15 at 800 pixels; for example 1080 wide
 		// gives 1080*15/800 = 20 after integer division.
-		int guiTextSizeX = ((resScreenHeight * tamLetra)/800);
+		int guiTextSizeX = ((Screen.width * tamLetra)/800);
 		GUIText.Destroy (textoAsd, 30);
 		textoAsd.GetComponent<GUIText> ().fontSize = guiTextSizeX;
 	}

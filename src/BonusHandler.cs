@@ -58,16 +58,12 @@ public class BonusHandler : MonoBehaviour {
 			ReproducirSonido.sonido(sonidoBonusSimple, this.transform.position);
 			// The simple bonus always shows X5 and the mega bonus X10; the points come from
 			// ControladorBonus.
-			string xBonus = "X" + ControladorBonus.CANTIDAD_BONUS_SIMPLE;
-			cantidadBonus.GetComponent<TextMesh> ().text = xBonus;
-			xBonus = "+" + ControladorBonus.puntajeBonusSimple;
-			cantidadPuntaje.GetComponent<TextMesh> ().text = xBonus;
+			cantidadBonus.GetComponent<TextMesh> ().text = "X" + ControladorBonus.CANTIDAD_BONUS_SIMPLE;
+			cantidadPuntaje.GetComponent<TextMesh> ().text = "+" + ControladorBonus.puntajeBonusSimple;
 		} else {
 			ReproducirSonido.sonido(sonidoBonusMega, this.transform.position);
-			string xBonus = "X" + ControladorBonus.CANTIDAD_BONUS_MEGA;
-			cantidadBonus.GetComponent<TextMesh> ().text = xBonus;
-			xBonus = "+" + ControladorBonus.puntajeBonusMega;
-			cantidadPuntaje.GetComponent<TextMesh> ().text = xBonus;
+			cantidadBonus.GetComponent<TextMesh> ().text = "X" + ControladorBonus.CANTIDAD_BONUS_MEGA;
+			cantidadPuntaje.GetComponent<TextMesh> ().text = "+" + ControladorBonus.puntajeBonusMega;
 		}
 	}
 

@@ -81,7 +81,7 @@ public class ControladorCamara : MonoBehaviour {
 	public void cambiarCamara (int posicion) {
 		cambiarPosicion = true;
 		posXActual = transform.position.x;
-		posXDestino = (float) posicion;
+		posXDestino = posicion;
 		POSICION_ACTUAL = posicion;
 
 		// Every module is deactivated first, so only the destination screen stays active; an

@@ -24,7 +24,7 @@ public class ControladorHeader : MonoBehaviour {
 		if (GameManager.start){
 			puntajeActual = PlayerPrefs.GetInt("puntaje");
 			numeroPreguntaActual = 0;
-			textoPuntaje = puntaje.GetComponent<GUIText>()  as GUIText;
+			textoPuntaje = puntaje.GetComponent<GUIText>();
 			textoPuntaje.text = GameManager.puntaje.ToString()+ " pts";
 			contadorActual = GameManager.tiempoRespuesta;
 		}

@@ -675,9 +675,7 @@ public class ControladorJuego : MonoBehaviour
             puntajeGanadoCartel.GetComponent<TextMesh>().text = "+" + GameManager.puntajePregunta + " pts";
             GameManager.puntaje += int.Parse(GameManager.puntajePregunta);
 
-            {
-                ControladorBonus.contador++;
-            }
+            ControladorBonus.contador++;
 
             GameManager.respuestasCorrectas++;
             GameManager.monedas += GameManager.MONEDAS_POR_PREGUNTA;
@@ -779,7 +777,7 @@ public class ControladorJuego : MonoBehaviour
             // 45.9, which is truncated to 45.
             int resizedSize = (int)((Screen.width * size1) / 800);
 
-            texto.GetComponent<GUIText>().fontSize = (int)Mathf.Round(resizedSize);
+            texto.GetComponent<GUIText>().fontSize = resizedSize;
 
             i++;
 
@@ -811,10 +809,8 @@ public class ControladorJuego : MonoBehaviour
             textoPregunta.transform.localPosition = new Vector3(textoPregunta.transform.localPosition.x, posicionTextoPregunta[0], 0);
         }
 
-        float sizeTextoPregunta = tamano;
         // Integer division. At 720 wide, 40 * 720 / 800 = 36, and 30 gives 27.
-        int timerResized = (Screen.width * (int)sizeTextoPregunta) / 800;
-        textoPregunta.GetComponent<GUIText>().fontSize = (int)Mathf.Round(timerResized);
+        textoPregunta.fontSize = (Screen.width * tamano) / 800;
         textoPregunta.text = GameManager.preguntaActual;
     }
 
@@ -825,8 +821,7 @@ public class ControladorJuego : MonoBehaviour
 
     public void ocultarRespuestas()
     {
-        GameObject[] respuestas = bloquesRespuesta;
-        foreach (GameObject r in respuestas)
+        foreach (GameObject r in bloquesRespuesta)
         {
             // Throws if a slot is still empty or its block has been destroyed, so this is only
             // valid while answers are shown.

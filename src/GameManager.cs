@@ -64,8 +64,8 @@ public class GameManager : MonoBehaviour
         categoriaActual = string.Empty;
         numeroPregunta = 0;
         respuestasCorrectas = 0;
-        puntaje = Mathf.Clamp((PlayerPrefs.GetInt("puntaje")), 0, 1000000);
-        monedas = (PlayerPrefs.GetInt("monedas"));
+        puntaje = Mathf.Clamp(PlayerPrefs.GetInt("puntaje"), 0, 1000000);
+        monedas = PlayerPrefs.GetInt("monedas");
         logueado = false;
         clickHabilitado = true;
         
@@ -150,9 +150,7 @@ public class GameManager : MonoBehaviour
         GUIText[] guis = FindObjectsOfType(typeof(GUIText)) as GUIText[];
         foreach (GUIText gui in guis)
         {
-            int fs = gui.fontSize;
-            int fsr = (Screen.width * fs) / 800;
-            gui.fontSize = fsr;
+            gui.fontSize = (Screen.width * gui.fontSize) / 800;
         }
     }
 }

@@ -51,8 +51,7 @@ public class InternalAds : MonoBehaviour {
 		_fondoGeneral.GetComponent<SpriteRenderer> ().color = new Color (r,g,b,1);
 		Texture2D temTexture = RecuperarDatos.instancia.thumbAd;
 		// 50 pixels per unit: a 500-pixel-wide thumbnail spans 10 world units.
-		Sprite tempSprite = Sprite.Create (temTexture,new Rect(0,0,temTexture.width, temTexture.height), Vector3.zero, 50);
-		_img.GetComponent<SpriteRenderer> ().sprite = tempSprite;
+		_img.GetComponent<SpriteRenderer> ().sprite = Sprite.Create (temTexture,new Rect(0,0,temTexture.width, temTexture.height), Vector3.zero, 50);
 		_img.SetActive (true);
 		_textoHeader.GetComponent<TextMesh> ().text = "Descarga \"" + objeto ["nombre"].ToString() + "\"\ny gana +" + objeto ["monedas"].ToString () + " monedas!";
     }

@@ -59,11 +59,10 @@ public class RecuperarDatos : MonoBehaviour
         // second window is counted from the latest download, not from the first one.
         if (check)
         {
-            float t = Time.time;
-            if (t > startTime + timeout || error)
+            if (Time.time > startTime + timeout || error)
             {
                 // The error screen is placed at the current camera position, with y fixed at -2.
-                Object inst = (Instantiate(Resources.Load("Error"), new Vector3(ControladorCamara.POSICION_ACTUAL, -2, 0), Quaternion.identity));
+                Instantiate(Resources.Load("Error"), new Vector3(ControladorCamara.POSICION_ACTUAL, -2, 0), Quaternion.identity);
                 check = false;
                 error = false;
                 // Stopping the coroutines and clearing the lists means the next inicializar
@@ -132,7 +131,7 @@ public class RecuperarDatos : MonoBehaviour
         string p = PlayerPrefs.GetString("preguntas_" + cat);
 
         //Controlo la cantidad de preguntas que puedo enviar en el PlayerPref
-        string[] preguntas = p.Split(char.Parse(";")); //Seran 300 preguntas
+        string[] preguntas = p.Split(';'); //Seran 300 preguntas
         // When the history grows past the maximum it is wiped, so the form field stays bounded.
         if (preguntas.Length > GameManager.CANTIDAD_MAXIMA_PREGUNTAS_REPETIDAS)
         {
@@ -185,8 +184,7 @@ public class RecuperarDatos : MonoBehaviour
                     else
                     {
                         print("Imagen cargada con exito");
-                        Texture2D imgtex = s.texture;
-                        imagenes[i] = imgtex;
+                        imagenes[i] = s.texture;
                     }
                 }
                 else
@@ -256,8 +254,7 @@ public class RecuperarDatos : MonoBehaviour
                         else
                         {
                             print("Imagen cargada con exito");
-                            Texture2D imgtex = s.texture;
-                            thumbsApps[i] = imgtex;
+                            thumbsApps[i] = s.texture;
                         }
                     }
                     else
@@ -322,8 +319,7 @@ public class RecuperarDatos : MonoBehaviour
                         else
                         {
                             print("Imagen cargada con exito");
-                            Texture2D imgtex = s.texture;
-                            if (i == 0) thumbAd = imgtex;
+                            if (i == 0) thumbAd = s.texture;
                         }
                     }
                     else if (i == 0)

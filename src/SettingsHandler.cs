@@ -251,8 +251,7 @@ public class SettingsHandler : MonoBehaviour
         if (GameManager.logueado)
         {
             // The cast assumes the active social platform is Play Games.
-            PlayGamesPlatform obj = (PlayGamesPlatform)Social.Active;
-            obj.ShowLeaderboardUI("CgkInfCL_pwbEAIQBg"); //Le paso el id de la tabla
+            ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI("CgkInfCL_pwbEAIQBg"); //Le paso el id de la tabla
             yield return null;
         }
         else

@@ -261,14 +261,11 @@ public class StatsHandler : MonoBehaviour
         if (GameManager.logueado)
         {
             string[] logros = new string[6] { "CgkInfCL_pwbEAIQAA", "CgkInfCL_pwbEAIQAQ", "CgkInfCL_pwbEAIQAg", "CgkInfCL_pwbEAIQAw", "CgkInfCL_pwbEAIQBA", "CgkInfCL_pwbEAIQBQ" };
-            if (GameManager.logueado)
+            // Achievements are indexed by category, so indiceCategoria must be between 0 and 5, or
+            // the lookup goes out of range.
+            Social.ReportProgress(logros[GameManager.indiceCategoria], 100, (bool success) =>
             {
-                // Achievements are indexed by category, so indiceCategoria must be between 0 and
-                // 5, or the lookup goes out of range.
-                Social.ReportProgress(logros[GameManager.indiceCategoria], 100, (bool success) =>
-                {
-                });
-            }
+            });
         }
     }
 
