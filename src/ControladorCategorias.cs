@@ -32,7 +32,7 @@ public class ControladorCategorias : MonoBehaviour {
 	private float 		posicionPrimerTouch;
 	private float 		ultimoToque;
 	private float 		posicionContenedorCategorias;
-	private float 		velocidadBloqueApps;
+	private float 		velocidadBloqueCategorias;
 	private float 		ultimaPosicion;
 	private GameObject 	fondoNegro;
 	private Vector3 	medidasBloque;
@@ -113,7 +113,7 @@ public class ControladorCategorias : MonoBehaviour {
 					contenedorMovible.transform.position = new Vector3(contenedorMovible.transform.position.x, temp, contenedorMovible.transform.position.z);
 					// Per-frame displacement becomes the fling speed; positive means the container
 					// moved down since last frame.
-					velocidadBloqueApps = ultimaPosicion - contenedorMovible.transform.position.y;
+					velocidadBloqueCategorias = ultimaPosicion - contenedorMovible.transform.position.y;
 				}
 			}
 			else if (touch.phase == TouchPhase.Ended) {
@@ -139,21 +139,21 @@ public class ControladorCategorias : MonoBehaviour {
 			}
 		}
 		//Desaceleración.
-		else if (velocidadBloqueApps != 0) {
+		else if (velocidadBloqueCategorias != 0) {
 			// Inertia: speed is capped to ±0.6 units per frame, then reduced toward zero by 0.4
 			// units per second. At the cap it stops after 1.5 s; the second clamp stops it at zero
 			// instead of overshooting the sign.
-			velocidadBloqueApps = Mathf.Clamp(velocidadBloqueApps, -0.6f, 0.6f);
-			if (velocidadBloqueApps > 0) {
-				velocidadBloqueApps -= 0.4f * Time.deltaTime;
-				velocidadBloqueApps = Mathf.Clamp(velocidadBloqueApps, 0, 100);
+			velocidadBloqueCategorias = Mathf.Clamp(velocidadBloqueCategorias, -0.6f, 0.6f);
+			if (velocidadBloqueCategorias > 0) {
+				velocidadBloqueCategorias -= 0.4f * Time.deltaTime;
+				velocidadBloqueCategorias = Mathf.Clamp(velocidadBloqueCategorias, 0, 100);
 			}
-			else if (velocidadBloqueApps < 0) {
-				velocidadBloqueApps += 0.4f * Time.deltaTime;
-				velocidadBloqueApps = Mathf.Clamp(velocidadBloqueApps, -100, 0);
+			else if (velocidadBloqueCategorias < 0) {
+				velocidadBloqueCategorias += 0.4f * Time.deltaTime;
+				velocidadBloqueCategorias = Mathf.Clamp(velocidadBloqueCategorias, -100, 0);
 			}
 			if (contenedorMovible.transform.position.y >= bottomY && contenedorMovible.transform.position.y <= topY) {
-				temp = Mathf.Clamp(contenedorMovible.transform.position.y - velocidadBloqueApps, bottomY, topY);
+				temp = Mathf.Clamp(contenedorMovible.transform.position.y - velocidadBloqueCategorias, bottomY, topY);
 				contenedorMovible.transform.position = new Vector3(contenedorMovible.transform.position.x, temp, contenedorMovible.transform.position.z);
 			}
 		}
@@ -165,7 +165,7 @@ public class ControladorCategorias : MonoBehaviour {
 		ocultarCargando();
 		IList categorias = Camera.main.GetComponent<RecuperarDatos>().categorias;
 		float separacionEntreBloques= 0.1f;
-		//Obteniendo medidas del bloque apps.
+		//Obteniendo medidas del bloque categoria.
 		GameObject referencia = Instantiate(Resources.Load("BloqueCategoria")) as GameObject;
 		medidasBloque = referencia.GetComponent<SpriteRenderer>().bounds.size;
 		Destroy(referencia);

@@ -323,8 +323,8 @@ public class ControladorJuego : MonoBehaviour
 
     private void mostrarPopupSalir()
     {
-        var popusSalir = GameObject.FindGameObjectsWithTag("PopupSalir");
-        if (popusSalir.Length == 0)
+        var popupsSalir = GameObject.FindGameObjectsWithTag("PopupSalir");
+        if (popupsSalir.Length == 0)
         {
             Instantiate(Resources.Load("PopupSalir"));
         }
@@ -772,10 +772,10 @@ public class ControladorJuego : MonoBehaviour
             yield return new WaitForSeconds(bloquesRespuesta[i].GetComponent<Animation>()["bloqueRespuesta"].length / 2);
             texto.GetComponent<GUIText>().text = opcion;
 
-            float size1 = 34f;
+            float tamanoLetra = 34f;
             // Font size is scaled from a 800-pixel-wide reference. At 1080 wide, 34 * 1080 / 800 =
             // 45.9, which is truncated to 45.
-            int resizedSize = (int)((Screen.width * size1) / 800);
+            int resizedSize = (int)((Screen.width * tamanoLetra) / 800);
 
             texto.GetComponent<GUIText>().fontSize = resizedSize;
 

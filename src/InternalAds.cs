@@ -49,9 +49,9 @@ public class InternalAds : MonoBehaviour {
 		float g = int.Parse (tempColor[1])/255f;
 		float b = int.Parse (tempColor[2])/255f;
 		_fondoGeneral.GetComponent<SpriteRenderer> ().color = new Color (r,g,b,1);
-		Texture2D temTexture = RecuperarDatos.instancia.thumbAd;
+		Texture2D textura = RecuperarDatos.instancia.thumbAd;
 		// 50 pixels per unit: a 500-pixel-wide thumbnail spans 10 world units.
-		_img.GetComponent<SpriteRenderer> ().sprite = Sprite.Create (temTexture,new Rect(0,0,temTexture.width, temTexture.height), Vector3.zero, 50);
+		_img.GetComponent<SpriteRenderer> ().sprite = Sprite.Create (textura,new Rect(0,0,textura.width, textura.height), Vector3.zero, 50);
 		_img.SetActive (true);
 		_textoHeader.GetComponent<TextMesh> ().text = "Descarga \"" + objeto ["nombre"].ToString() + "\"\ny gana +" + objeto ["monedas"].ToString () + " monedas!";
     }
